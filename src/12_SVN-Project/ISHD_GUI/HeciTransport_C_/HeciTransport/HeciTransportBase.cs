@@ -1,0 +1,347 @@
+using ISHDiagnosticTool.Transport.SMHI;
+using ISHDiagnosticTool.Transport.SMHI.Enums;
+using ISHDiagnosticTool.Transport.SMHI.Model;
+using System;
+using System.IO;
+using System.Runtime.InteropServices;
+using System.Threading;
+
+namespace ISHDiagnosticTool.Transport
+{
+    public class HeciTransportBase
+    {
+        private Guid deviceGuid;
+
+        public Guid DeviceGuid
+        {
+            get { return deviceGuid; }
+        }
+        private Guid clientGuid;
+
+        public Guid ClientGuid
+        {
+            get { return clientGuid; }
+        }
+        private Boolean isConnect = false;
+
+        public Boolean IsConnect
+        {
+            get { return isConnect; }
+            private set { isConnect = value; }
+        }
+        private IntPtr handle = NativeWin32.INVALID_HANDLE_VALUE;
+
+        public HeciTransportBase(Guid device, Guid client)
+        {
+            this.deviceGuid = device;
+            this.clientGuid = client;
+        }
+
+        public Boolean Connect()
+        {
+            IntPtr heciClientPtr = IntPtr.Zero;
+            IntPtr heciVersionRequestPtr = IntPtr.Zero;
+            IntPtr heciClientRequestPtr = IntPtr.Zero;
+
+            try
+            {
+                if (this.IsConnect) return true;
+                else if (this.Open() == false) return this.IsConnect;
+
+                NativeWin32.HECI_VERSION clientVersion = new NativeWin32.HECI_VERSION();
+                uint inBufferLen = (uint)Marshal.SizeOf(clientVersion);
+                heciVersionRequestPtr = Marshal.AllocHGlobal(Marshal.SizeOf(clientVersion));
+                Marshal.StructureToPtr(clientVersion, heciVersionRequestPtr, false);
+
+                uint clientGuidSize = (uint)Marshal.SizeOf(this.clientGuid);
+                heciClientRequestPtr = Marshal.AllocHGlobal(Marshal.SizeOf(this.clientGuid));
+                Marshal.StructureToPtr(this.clientGuid, heciClientRequestPtr, false);
+
+                NativeWin32.HECI_CLIENT heciClient = new NativeWin32.HECI_CLIENT();
+                uint heciClientSize = (uint)Marshal.SizeOf(heciClient);
+                heciClientPtr = Marshal.AllocHGlobal(Marshal.SizeOf(heciClient));
+                Marshal.StructureToPtr(heciClient, heciClientPtr, false);
+
+                uint retSize;
+                if (NativeWin32.DeviceIoControl(this.handle,
+                        NativeWin32.IOCTL_HECI_GET_VERSION,
+                        heciClientRequestPtr, clientGuidSize,
+                        heciVersionRequestPtr, inBufferLen,
+                        out retSize, IntPtr.Zero) == false || retSize != inBufferLen)
+                {
+                    NativeWin32.CloseHandle(this.handle);
+                    return false;
+                }
+
+                NativeWin32.HECI_VERSION result = (NativeWin32.HECI_VERSION)Marshal.PtrToStructure(heciVersionRequestPtr, typeof(NativeWin32.HECI_VERSION));
+
+                if (NativeWin32.DeviceIoControl(this.handle,
+                        NativeWin32.IOCTL_HECI_CONNECT_CLIENT,
+                        heciClientRequestPtr, clientGuidSize,
+                        heciClientPtr, heciClientSize,
+                        out retSize, IntPtr.Zero) == false || retSize != heciClientSize)
+                {
+                    NativeWin32.CloseHandle(this.handle);
+                    return false;
+                }
+
+                NativeWin32.HECI_CLIENT ret = (NativeWin32.HECI_CLIENT)Marshal.PtrToStructure(heciClientPtr, typeof(NativeWin32.HECI_CLIENT));
+
+                this.IsConnect = true;
+                return true;
+            }
+            catch (Exception)
+            {
+                throw;
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(heciClientPtr);
+                Marshal.FreeHGlobal(heciVersionRequestPtr);
+                Marshal.FreeHGlobal(heciClientRequestPtr);
+            }
+        }
+        public void Disconnect()
+        {
+            if (this.IsConnect == false || handle == NativeWin32.INVALID_HANDLE_VALUE) return;
+            
+            if(NativeWin32.CloseHandle(this.handle) == true)
+            {
+                this.IsConnect = false;
+                this.handle = NativeWin32.INVALID_HANDLE_VALUE;
+            }
+        }
+        private Boolean Open()
+        {
+            if (handle != NativeWin32.INVALID_HANDLE_VALUE) return true;
+
+            try
+            {
+                Int32 Flags = (Int32)(NativeWin32.DIGCF_DEVICEINTERFACE | NativeWin32.DIGCF_PRESENT);
+                IntPtr hDevInfo = NativeWin32.SetupDiGetClassDevsEx(ref this.deviceGuid,
+                                                 null,
+                                                 IntPtr.Zero,
+                                                 Flags,
+                                                 IntPtr.Zero,
+                                                 null,
+                                                 IntPtr.Zero);
+
+                NativeWin32.SP_DEVICE_INTERFACE_DATA interfaceData = new NativeWin32.SP_DEVICE_INTERFACE_DATA();
+                interfaceData.cbSize = Marshal.SizeOf(interfaceData);
+                interfaceData.InterfaceClassGuid = Guid.Empty;
+                interfaceData.Flags = 0;
+                interfaceData.Reserved = UIntPtr.Zero;
+
+                Int32 i = 0;
+                while (NativeWin32.SetupDiEnumDeviceInterfaces.Invoke(hDevInfo,
+                                                  0,
+                                                  ref this.deviceGuid,
+                                                  i,
+                                                  ref interfaceData))
+                {
+                    UInt32 reqSize;
+                    if (NativeWin32.SetupDiGetDeviceInterfaceDetailEmpty.Invoke(hDevInfo,
+                                                           ref interfaceData,
+                                                           IntPtr.Zero,
+                                                           0,
+                                                           out reqSize,
+                                                           IntPtr.Zero)
+                            || Marshal.GetLastWin32Error() == NativeWin32.ERROR_INSUFFICIENT_BUFFER)
+                    {
+                        NativeWin32.SP_DEVICE_INTERFACE_DETAIL_DATA interfaceDetail = new NativeWin32.SP_DEVICE_INTERFACE_DETAIL_DATA
+                        {
+                            cbSize = IntPtr.Size == 8 ? 8 : 4 + Marshal.SystemDefaultCharSize
+                        };
+
+                        if (NativeWin32.SetupDiGetDeviceInterfaceDetail.Invoke(hDevInfo,
+                                                               ref interfaceData,
+                                                               ref interfaceDetail,
+                                                               reqSize,
+                                                               out reqSize,
+                                                               IntPtr.Zero))
+                        {
+                            this.handle = NativeWin32.CreateFile
+                                                      (
+                                                        interfaceDetail.DevicePath,
+                                                        FileAccess.Read | FileAccess.Write,
+                                                        FileShare.Read | FileShare.Write,
+                                                        IntPtr.Zero,
+                                                        FileMode.Open,
+                                                        NativeWin32.FILE_FLAG_OVERLAPPED,
+                                                        IntPtr.Zero
+                                                      );
+
+                            if (this.handle != NativeWin32.INVALID_HANDLE_VALUE)
+                                break;
+                        }
+                    }
+                    ++i;
+                }
+
+                NativeWin32.SetupDiDestroyDeviceInfoList.Invoke(hDevInfo);
+                if (this.handle == NativeWin32.INVALID_HANDLE_VALUE) return false;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+
+            return true;
+        }
+        public Boolean Write(Byte[] request)
+        {
+            if (this.isConnect == false || this.handle == NativeWin32.INVALID_HANDLE_VALUE) return false;
+
+            IntPtr overlapPtr;
+            IntPtr hEvent;
+            UInt32 bytesWritten;
+            UInt32 dwWait = 0;
+
+            hEvent = NativeWin32.CreateEvent(IntPtr.Zero, false, false, null);
+
+            NativeOverlapped overlap = new NativeOverlapped();
+            overlap.EventHandle = hEvent;
+            overlap.OffsetHigh = 0;
+            overlap.OffsetLow = 0;
+
+            overlapPtr = Marshal.AllocHGlobal(Marshal.SizeOf(overlap));
+            Marshal.StructureToPtr(overlap, overlapPtr, false);
+
+            IntPtr requestPtr = Marshal.AllocHGlobal(request.Length);
+            Marshal.Copy(request, 0, requestPtr, request.Length);
+
+            Boolean bReturnStatus = (NativeWin32.WriteFile(this.handle, requestPtr, request.Length, out bytesWritten, ref overlap) == 0 ? false : true);
+            int iLastError = Marshal.GetLastWin32Error();
+            if ((bReturnStatus == false) && iLastError != NativeWin32.ERROR_IO_PENDING)
+            {
+                NativeWin32.CloseHandle(hEvent);
+                Marshal.FreeHGlobal(overlapPtr);
+                if (hEvent != IntPtr.Zero)
+                {
+                    Marshal.FreeHGlobal(hEvent);
+                }
+                return false;
+            }
+
+            dwWait = NativeWin32.WaitForSingleObject(hEvent, 0xffffffff); //INFINITE
+            if (dwWait == NativeWin32.WAIT_TIMEOUT)
+            { // Time out
+                NativeWin32.CloseHandle(hEvent);
+                Marshal.FreeHGlobal(overlapPtr);
+                if (hEvent != IntPtr.Zero)
+                {
+                    Marshal.FreeHGlobal(hEvent);
+                }
+                return false;
+            }
+
+            Boolean overlappedResult = NativeWin32.GetOverlappedResult(handle, overlapPtr, ref bytesWritten, true);
+            if (overlappedResult == false)
+            {
+                NativeWin32.CloseHandle(hEvent);
+                Marshal.FreeHGlobal(overlapPtr);
+                if (hEvent != IntPtr.Zero)
+                {
+                    NativeWin32.CloseHandle(hEvent);
+                }
+                return false;
+            }
+
+            NativeWin32.CloseHandle(hEvent);
+            Marshal.FreeHGlobal(overlapPtr);
+            if (hEvent != IntPtr.Zero)
+            {
+                Marshal.FreeHGlobal(hEvent);
+            }
+            return true;
+        }
+        public byte[] Read()
+        {
+            if (this.isConnect == false || this.handle == NativeWin32.INVALID_HANDLE_VALUE) return null;
+            
+            uint bytesRead;
+            uint dwWait = 0;
+            byte[] buffer = new byte[4000];
+
+            IntPtr overlapPtr;
+            IntPtr hEvent;
+
+            hEvent = NativeWin32.CreateEvent(IntPtr.Zero, false, false, null);
+
+            NativeOverlapped overlap = new NativeOverlapped();
+            overlap.EventHandle = hEvent;
+            overlap.OffsetHigh = 0;
+            overlap.OffsetLow = 0;
+
+            overlapPtr = Marshal.AllocHGlobal(Marshal.SizeOf(overlap));
+            Marshal.StructureToPtr(overlap, overlapPtr, false);
+
+            Boolean bReturnStatus = NativeWin32.ReadFile(this.handle, buffer, (uint)buffer.Length, out bytesRead, overlapPtr);
+            int iLastError = Marshal.GetLastWin32Error();
+
+            if ((bReturnStatus == false) && iLastError != NativeWin32.ERROR_IO_PENDING)
+            {
+                NativeWin32.CloseHandle(hEvent);
+                Marshal.FreeHGlobal(overlapPtr);
+                if (hEvent != IntPtr.Zero)
+                {
+                    NativeWin32.CloseHandle(hEvent);
+                }
+                return null;
+            }
+
+            dwWait = NativeWin32.WaitForSingleObject(hEvent, 5000);
+            if (dwWait == NativeWin32.WAIT_TIMEOUT)
+            { // Time out
+                Marshal.FreeHGlobal(overlapPtr);
+                if (hEvent != IntPtr.Zero)
+                {
+                    NativeWin32.CloseHandle(hEvent);
+                }
+                return null;
+            }
+
+            Boolean overlappedResult = NativeWin32.GetOverlappedResult(handle, overlapPtr, ref bytesRead, true);
+            if (overlappedResult == false)
+            {
+                
+                Marshal.FreeHGlobal(overlapPtr);
+                if (hEvent != IntPtr.Zero)
+                {
+                    NativeWin32.CloseHandle(hEvent);
+                }
+                return null;
+            }
+
+            Marshal.FreeHGlobal(overlapPtr);
+            if (hEvent != IntPtr.Zero)
+            {
+                NativeWin32.CloseHandle(hEvent);
+            }
+
+            byte[] retData = new byte[(int)bytesRead];
+            Array.Copy(buffer, 0, retData, 0, bytesRead);
+            SmhiHeader smhiHeader = new SmhiHeader();
+            smhiHeader.Deserialize(retData); 
+
+            if(smhiHeader.HasNext)
+            {
+                byte[] request = new SmhiHeader { Command = SmhiCommand.GetNext }.Serialize();
+                
+                if (Write(request))
+                {
+                    byte[] retDataNext = Read();
+                    if (retDataNext != null)
+                    {
+                        byte[] temp = retData;
+                        retData = new byte[temp.Length+retDataNext.Length-4];
+                        Array.Copy(temp, 0, retData, 0, temp.Length);
+                        Array.Copy(retDataNext, 4, retData, temp.Length, retDataNext.Length - 4);
+                    }
+                }
+            }
+
+            return retData;
+        }
+    }
+}

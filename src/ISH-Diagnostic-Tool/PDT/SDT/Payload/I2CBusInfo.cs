@@ -1,0 +1,6 @@
+namespace ISHDiagnosticTool.PDT.SDT.Payload
+{
+    public class I2CBusInfo : BusInfo
+    {
+    }
+}

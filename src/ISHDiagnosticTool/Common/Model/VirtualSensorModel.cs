@@ -1,0 +1,7 @@
+namespace ISHDiagnosticTool.Common.Model
+{
+    using System;
+
+    [Serializable]
+    public class VirtualSensorModel : BaseSensorModel { }
+}

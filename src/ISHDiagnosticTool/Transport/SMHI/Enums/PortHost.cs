@@ -1,0 +1,11 @@
+namespace ISHDiagnosticTool.Transport.SMHI.Enums
+{
+    /// <summary>
+    /// Host identification.
+    /// </summary>
+    public enum PortHost : byte
+    {
+        HECI = 1,
+        MCTP
+    }
+}

@@ -1,0 +1,6 @@
+namespace ISHDiagnosticTool.PDT.Utils
+{
+    public class PDTConstant
+    {
+    }
+}

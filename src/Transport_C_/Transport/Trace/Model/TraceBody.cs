@@ -1,0 +1,22 @@
+using ISHDiagnosticTool.Transport.Attribute;
+
+namespace ISHDiagnosticTool.Transport.Trace.Model
+{
+    public class TraceBody<T> where T : TracePackage, new()
+    {
+        public byte[] Payload { get; set; } = new byte[4000];
+
+        public T Body { get; set; } = new T();
+
+        public void Deserialize(byte[] context, ref int offset)
+        {
+            Payload = context;
+            Body.Deserialize(context, ref offset);
+        }
+
+        public byte[] Serialize()
+        {
+            return Body.Serialize();
+        }
+    }
+}
