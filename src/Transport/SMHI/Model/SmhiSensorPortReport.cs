@@ -28,8 +28,8 @@ namespace ISHDiagnosticTool.Transport.SMHI.Model
 
             state = (SensorReportingState)context[offset];
             
-            interval = BitConverter.ToUInt16(context, offset += 1);
-            sensitivity = BitConverter.ToUInt16(context, offset += 4);
+            interval = BitConverter.ToUInt32(context, offset += 1);
+            sensitivity = BitConverter.ToUInt32(context, offset += 4);
 
             portType = (PortType)(byte)(context[offset += 4] >> 4);
             portHost = (PortHost)(byte)(context[offset] & 0b1111);

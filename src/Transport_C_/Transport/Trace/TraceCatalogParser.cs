@@ -124,7 +124,7 @@ namespace ISHDiagnosticTool.Transport.Trace
                             }
                             else if (items[i][0] == 'c')
                             {
-                                result += string.Concat(messageArgs[offset]);
+                                result += string.Concat((char)messageArgs[offset]);
                                 result += items[i].Remove(0, 1);
                                 offset += 1;
                             }

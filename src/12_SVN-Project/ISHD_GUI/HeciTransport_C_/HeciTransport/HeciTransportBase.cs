@@ -118,7 +118,7 @@ namespace ISHDiagnosticTool.Transport
             try
             {
                 Int32 Flags = (Int32)(NativeWin32.DIGCF_DEVICEINTERFACE | NativeWin32.DIGCF_PRESENT);
-                IntPtr hDevInfo = NativeWin32.SetupDiGetClassDevsEx(ref this.deviceGuid,
+                IntPtr hDevInfo = NativeWin32.SetupDiGetClassDevsEx.Invoke(ref this.deviceGuid,
                                                  null,
                                                  IntPtr.Zero,
                                                  Flags,
