@@ -259,7 +259,7 @@ namespace ISHDiagnosticTool.Common
                 }
                 if (requiredSize > 0)
                 {
-                    string propValue = Encoding.UTF8.GetString(propBuffer, 0, Convert.ToInt32(requiredSize)).ToLower();
+                    string propValue = Encoding.UTF8.GetString(propBuffer, 0, Convert.ToInt32(requiredSize)).TrimEnd('\0').ToLower();
                     string bus = string.Empty, device = string.Empty, function = string.Empty;
                     if (propValue.Contains("bus") && propValue.Contains("device") && propValue.Contains("function"))
                     {

@@ -70,6 +70,7 @@ namespace ISHDiagnosticTool.Transport
                         out retSize, IntPtr.Zero) == false || retSize != inBufferLen)
                 {
                     NativeWin32.CloseHandle(this.handle);
+                    this.handle = NativeWin32.INVALID_HANDLE_VALUE;
                     return false;
                 }
 
@@ -82,6 +83,7 @@ namespace ISHDiagnosticTool.Transport
                         out retSize, IntPtr.Zero) == false || retSize != heciClientSize)
                 {
                     NativeWin32.CloseHandle(this.handle);
+                    this.handle = NativeWin32.INVALID_HANDLE_VALUE;
                     return false;
                 }
 
