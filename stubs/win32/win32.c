@@ -23,13 +23,18 @@
 #define ERROR_FILE_NOT_FOUND 2
 #define ERROR_INVALID_HANDLE 6
 #define ERROR_INVALID_DATA 13
+#define ERROR_NOT_READY 21
+#define ERROR_GEN_FAILURE 31
 #define ERROR_INVALID_PARAMETER 87
 #define ERROR_INSUFFICIENT_BUFFER 122
 #define ERROR_NO_MORE_ITEMS 259
+#define ERROR_OPERATION_ABORTED 995
 #define ERROR_IO_INCOMPLETE 996
 #define ERROR_IO_PENDING 997
 #define ERROR_NOT_FOUND 1168
 #define STATUS_PENDING 0x103
+#define STATUS_UNSUCCESSFUL 0xC0000001
+#define STATUS_CANCELLED 0xC0000120
 #define WAIT_OBJECT_0 0
 #define WAIT_TIMEOUT 0x102
 #define DIGCF_ALLCLASSES 0x04
@@ -42,6 +47,7 @@
 #define IOCTL_HECI_CONNECT_CLIENT 0x8000E004u
 #define INVALID_HANDLE_VALUE ((void *)(intptr_t)-1)
 #define MAX_DEVICES 64
+#define MAX_EVENTS 64
 #define FIELD 256
 
 /* Layouts of NativeWin32's declarations as Mono marshals them on 64-bit Linux (ANSI strings). */
@@ -61,7 +67,7 @@ typedef struct {
     uint32_t DriverDateLow, DriverDateHigh; uint64_t DriverVersion;
 } SP_DRVINFO_DATA;
 
-enum { DEVICE_SET = 0x53564544, HECI_FILE = 0x49434548, EVENT = 0x544E5645, CLOSED = 0x44534F4C };
+enum { DEVICE_SET = 0x53564544, HECI_FILE = 0x49434548, CLOSED = 0x44534F4C };
 
 typedef struct {
     char guid[FIELD], path[FIELD], location[FIELD], hardwareId[FIELD], description[FIELD], version[FIELD];
@@ -69,7 +75,15 @@ typedef struct {
 } device;
 typedef struct { uint32_t magic; int count; device devices[MAX_DEVICES]; } device_set;
 typedef struct { uint32_t magic; char version[FIELD]; char client[40]; int nextReply; } heci_file;
-typedef struct { uint32_t magic; int signaled; } event;
+/* Events are kernel objects: their handles are small numbers, 4, 8, ..., as on Windows, and no memory. */
+typedef struct { int used, signaled; } event;
+static event events[MAX_EVENTS];
+
+static event *find_event(void *handle)
+{
+    intptr_t n = (intptr_t)handle / 4 - 1;
+    return (intptr_t)handle % 4 == 0 && n >= 0 && n < MAX_EVENTS && events[n].used ? &events[n] : NULL;
+}
 
 static int fail(int error)
 {
@@ -292,19 +306,24 @@ void *CreateFile(const char *fileName, uint32_t access, uint32_t share, void *se
 static heci_file *open_file(void *handle)
 {
     heci_file *file = handle;
-    return handle && handle != INVALID_HANDLE_VALUE && file->magic == HECI_FILE ? file : NULL;
+    return (uintptr_t)handle > 4 * MAX_EVENTS && handle != INVALID_HANDLE_VALUE && file->magic == HECI_FILE ? file : NULL;
 }
 
-/* A closed file stays marked closed, so that a later call on it fails as on Windows. Events are
-   the caller's memory (it frees them with Marshal.FreeHGlobal): closing one leaves it as it is. */
+/* A closed file stays marked closed, so that a later call on it fails as on Windows; a closed
+   event's handle is free for the next CreateEvent. */
 int CloseHandle(void *handle)
 {
     heci_file *file = open_file(handle);
+    event *e = find_event(handle);
     if (file) {
         file->magic = CLOSED;
         return 1;
     }
-    return handle && handle != INVALID_HANDLE_VALUE && ((event *)handle)->magic == EVENT ? 1 : fail(ERROR_INVALID_HANDLE);
+    if (e) {
+        e->used = 0;
+        return 1;
+    }
+    return fail(ERROR_INVALID_HANDLE);
 }
 
 int DeviceIoControl(void *handle, uint32_t code, void *in, uint32_t inSize, void *out, uint32_t outSize,
@@ -340,25 +359,30 @@ int DeviceIoControl(void *handle, uint32_t code, void *in, uint32_t inSize, void
 
 void *CreateEvent(void *securityAttributes, int manualReset, int initialState, const char *name)
 {
-    event *e = malloc(sizeof *e);
-    e->magic = EVENT;
-    e->signaled = initialState;
-    return e;
+    for (intptr_t n = 0; n < MAX_EVENTS; n++) {
+        if (!events[n].used) {
+            events[n].used = 1;
+            events[n].signaled = initialState;
+            return (void *)((n + 1) * 4);
+        }
+    }
+    errno = ERROR_NOT_READY;
+    return NULL;
 }
 
 static void complete(OVERLAPPED *overlapped, uint32_t count)
 {
     overlapped->Internal = 0;
     overlapped->InternalHigh = count;
-    if (overlapped->EventHandle)
-        ((event *)overlapped->EventHandle)->signaled = 1;
+    if (find_event(overlapped->EventHandle))
+        find_event(overlapped->EventHandle)->signaled = 1;
 }
 
 /* Nothing here completes I/O later, so an event that is not set times out at once. */
 uint32_t WaitForSingleObject(void *handle, uint32_t milliseconds)
 {
-    event *e = handle;
-    if (e == NULL || e->magic != EVENT || !e->signaled)
+    event *e = find_event(handle);
+    if (e == NULL || !e->signaled)
         return WAIT_TIMEOUT;
     e->signaled = 0;
     return WAIT_OBJECT_0;
@@ -369,6 +393,20 @@ int GetOverlappedResult(void *handle, OVERLAPPED *overlapped, uint32_t *transfer
     if (overlapped->Internal == STATUS_PENDING)
         return fail(ERROR_IO_INCOMPLETE);
     *transferred = (uint32_t)overlapped->InternalHigh;
+    if (overlapped->Internal != 0)
+        return fail(overlapped->Internal == STATUS_CANCELLED ? ERROR_OPERATION_ABORTED : ERROR_GEN_FAILURE);
+    return 1;
+}
+
+/* Cancels the pending read of that OVERLAPPED: it completes as cancelled. */
+int CancelIoEx(void *handle, OVERLAPPED *overlapped)
+{
+    if (open_file(handle) == NULL)
+        return fail(ERROR_INVALID_HANDLE);
+    if (overlapped == NULL || overlapped->Internal != STATUS_PENDING)
+        return fail(ERROR_NOT_FOUND);
+    complete(overlapped, 0);
+    overlapped->Internal = STATUS_CANCELLED;
     return 1;
 }
 
@@ -408,13 +446,16 @@ int WriteFile(void *handle, const uint8_t *buffer, int32_t size, uint32_t *writt
         return fail(ERROR_INVALID_HANDLE);
     machine_path(path, sizeof path, file->client, "written.hex");
     FILE *log = fopen(path, "a");
-    if (log == NULL)
-        return fail(ERROR_FILE_NOT_FOUND);
-    for (int32_t i = 0; i < size; i++)
+    for (int32_t i = 0; log && i < size; i++)
         fprintf(log, i ? " %02X" : "%02X", buffer[i]);
-    fputc('\n', log);
-    fclose(log);
-    complete(overlapped, (uint32_t)size);
-    if (written) *written = (uint32_t)size;
-    return 1;
+    /* The write goes pending and completes at once; one that written.hex cannot keep (a folder of
+       that name, say) completes with an error, as a request the device refuses. */
+    complete(overlapped, log ? (uint32_t)size : 0);
+    if (log) {
+        fputc('\n', log);
+        fclose(log);
+    } else {
+        overlapped->Internal = STATUS_UNSUCCESSFUL;
+    }
+    return fail(ERROR_IO_PENDING);
 }

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using ISHDiagnosticTool.Common.Enums;
 using ISHDiagnosticTool.Transport.SMHI;
@@ -37,6 +38,10 @@ namespace ISHDiagnosticTool.Tests
                 Assert.Equal(77u, message.Body.Body.VirtualSensors.Single().Reporters[1].ReportsSent);
 
                 Assert.Null(transport.Read());
+                // A request that the device refuses: the stand-in cannot keep it where written.hex is a folder.
+                File.Delete(Path.Combine(machine.Folder, StubMachine.SmhiClient, "written.hex"));
+                Directory.CreateDirectory(Path.Combine(machine.Folder, StubMachine.SmhiClient, "written.hex"));
+                Assert.False(transport.Write(new SmhiHeader { Command = SmhiCommand.GetVersion }.Serialize()));
                 transport.Disconnect();
                 Assert.False(transport.IsConnect);
             }

@@ -212,35 +212,10 @@ namespace ISHDiagnosticTool.Transport
             IntPtr requestPtr = Marshal.AllocHGlobal(request.Length);
             Marshal.Copy(request, 0, requestPtr, request.Length);
 
-            Boolean bReturnStatus = (NativeWin32.WriteFile(this.handle, requestPtr, request.Length, out bytesWritten, ref overlap) == 0 ? false : true);
+            Boolean bReturnStatus = (NativeWin32.WriteFile(this.handle, requestPtr, request.Length, out bytesWritten, overlapPtr) == 0 ? false : true);
             int iLastError = Marshal.GetLastWin32Error();
             if ((bReturnStatus == false) && iLastError != NativeWin32.ERROR_IO_PENDING)
             {
-                NativeWin32.CloseHandle(hEvent);
-                Marshal.FreeHGlobal(overlapPtr);
-                if (hEvent != IntPtr.Zero)
-                {
-                    Marshal.FreeHGlobal(hEvent);
-                }
-                return false;
-            }
-
-            dwWait = NativeWin32.WaitForSingleObject(hEvent, 0xffffffff); //INFINITE
-            if (dwWait == NativeWin32.WAIT_TIMEOUT)
-            { // Time out
-                NativeWin32.CloseHandle(hEvent);
-                Marshal.FreeHGlobal(overlapPtr);
-                if (hEvent != IntPtr.Zero)
-                {
-                    Marshal.FreeHGlobal(hEvent);
-                }
-                return false;
-            }
-
-            Boolean overlappedResult = NativeWin32.GetOverlappedResult(handle, overlapPtr, ref bytesWritten, true);
-            if (overlappedResult == false)
-            {
-                NativeWin32.CloseHandle(hEvent);
                 Marshal.FreeHGlobal(overlapPtr);
                 if (hEvent != IntPtr.Zero)
                 {
@@ -249,11 +224,32 @@ namespace ISHDiagnosticTool.Transport
                 return false;
             }
 
-            NativeWin32.CloseHandle(hEvent);
+            dwWait = NativeWin32.WaitForSingleObject(hEvent, 0xffffffff); //INFINITE
+            if (dwWait == NativeWin32.WAIT_TIMEOUT)
+            { // Time out
+                Marshal.FreeHGlobal(overlapPtr);
+                if (hEvent != IntPtr.Zero)
+                {
+                    NativeWin32.CloseHandle(hEvent);
+                }
+                return false;
+            }
+
+            Boolean overlappedResult = NativeWin32.GetOverlappedResult(handle, overlapPtr, ref bytesWritten, true);
+            if (overlappedResult == false)
+            {
+                Marshal.FreeHGlobal(overlapPtr);
+                if (hEvent != IntPtr.Zero)
+                {
+                    NativeWin32.CloseHandle(hEvent);
+                }
+                return false;
+            }
+
             Marshal.FreeHGlobal(overlapPtr);
             if (hEvent != IntPtr.Zero)
             {
-                Marshal.FreeHGlobal(hEvent);
+                NativeWin32.CloseHandle(hEvent);
             }
             return true;
         }
@@ -264,6 +260,7 @@ namespace ISHDiagnosticTool.Transport
             uint bytesRead;
             uint dwWait = 0;
             byte[] buffer = new byte[4000];
+            GCHandle bufferHandle = GCHandle.Alloc(buffer, GCHandleType.Pinned); // the driver fills it after ReadFile returns
 
             IntPtr overlapPtr;
             IntPtr hEvent;
@@ -278,12 +275,12 @@ namespace ISHDiagnosticTool.Transport
             overlapPtr = Marshal.AllocHGlobal(Marshal.SizeOf(overlap));
             Marshal.StructureToPtr(overlap, overlapPtr, false);
 
-            Boolean bReturnStatus = NativeWin32.ReadFile(this.handle, buffer, (uint)buffer.Length, out bytesRead, overlapPtr);
+            Boolean bReturnStatus = NativeWin32.ReadFile(this.handle, bufferHandle.AddrOfPinnedObject(), (uint)buffer.Length, out bytesRead, overlapPtr);
             int iLastError = Marshal.GetLastWin32Error();
 
             if ((bReturnStatus == false) && iLastError != NativeWin32.ERROR_IO_PENDING)
             {
-                NativeWin32.CloseHandle(hEvent);
+                bufferHandle.Free();
                 Marshal.FreeHGlobal(overlapPtr);
                 if (hEvent != IntPtr.Zero)
                 {
@@ -294,7 +291,10 @@ namespace ISHDiagnosticTool.Transport
 
             dwWait = NativeWin32.WaitForSingleObject(hEvent, 5000);
             if (dwWait == NativeWin32.WAIT_TIMEOUT)
-            { // Time out
+            { // Time out: cancel the read and wait until the driver lets go of the buffer and the overlapped block
+                NativeWin32.CancelIoEx(this.handle, overlapPtr);
+                NativeWin32.GetOverlappedResult(handle, overlapPtr, ref bytesRead, true);
+                bufferHandle.Free();
                 Marshal.FreeHGlobal(overlapPtr);
                 if (hEvent != IntPtr.Zero)
                 {
@@ -306,7 +306,7 @@ namespace ISHDiagnosticTool.Transport
             Boolean overlappedResult = NativeWin32.GetOverlappedResult(handle, overlapPtr, ref bytesRead, true);
             if (overlappedResult == false)
             {
-                
+                bufferHandle.Free();
                 Marshal.FreeHGlobal(overlapPtr);
                 if (hEvent != IntPtr.Zero)
                 {
@@ -315,6 +315,7 @@ namespace ISHDiagnosticTool.Transport
                 return null;
             }
 
+            bufferHandle.Free();
             Marshal.FreeHGlobal(overlapPtr);
             if (hEvent != IntPtr.Zero)
             {
