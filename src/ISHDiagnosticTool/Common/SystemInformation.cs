@@ -343,8 +343,7 @@ namespace ISHDiagnosticTool.Common
                     break;
                 }
 
-                NativeWin32.SetupDiDestroyDeviceInfoList.Invoke(hDevInfo);
-                deviceId = string.Empty;
+                return string.Empty;
             }
 
             if (requiredSize > 0)
