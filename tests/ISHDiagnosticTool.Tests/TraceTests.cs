@@ -67,12 +67,14 @@ namespace ISHDiagnosticTool.Tests
             Assert.Equal("[Info:1000:UNKNOWN_COMPONENT]reg abc=ABC at 00001234, axis Z",
                          Decode(1, 0x33, new Bytes().U32(3).U32(0xabc).U32(0xabc).U32(0x1234).U8('Z')));
             Assert.Equal("[Info:1000:SENSOR_CORE]uptime 5000000000 us", Decode(1, 0x10, new Bytes().U32(4).U64(5000000000)));
+            Assert.Equal("[Info:1000:SENSOR_CORE]battery 80%, limit 100%", Decode(1, 0x10, new Bytes().U32(5).U32(80)));
+            Assert.Equal("[Info:1000:SENSOR_CORE]battery full: 100%", Decode(1, 0x10, new Bytes().U32(6)));
         }
 
         [Fact]
         public void StringUnknownAndUnsupportedMessages()
         {
-            Assert.Equal("plain text", Decode(0, 0x10, new Bytes().Text("plain text")));
+            Assert.Equal("[Info:1000:SENSOR_CORE]plain text", Decode(0, 0x10, new Bytes().Text("plain text")));
             Assert.Equal("Invalid catalog ID: 0x000000ff" + Environment.NewLine, Decode(1, 0x10, new Bytes().U32(0xff).U32(1)));
             Assert.Equal("Unsupported trace message type: 2" + Environment.NewLine, Decode(2, 0x10, new Bytes().U32(1)));
         }

@@ -50,7 +50,7 @@ namespace ISHDiagnosticTool.Transport.Trace
             result = "[" + traceLogMessage.Attribute.Priority.ToString() + ":" + traceLogMessage.Timestamp.ToString() + ":" + componentName + "]";
 
             if (traceLogMessage.Attribute.MessageType == 0) // if trace message type is STRING, just convert byte[] to string
-                result = Encoding.UTF8.GetString(traceLogMessage.Buffer);
+                result += Encoding.UTF8.GetString(traceLogMessage.Buffer);
             else if (traceLogMessage.Attribute.MessageType == 1) // if trace message type is CATALOG, extract catalog id and convert catalog id to string
             {
                 byte[] catalogId = new byte[4];
@@ -61,7 +61,7 @@ namespace ISHDiagnosticTool.Transport.Trace
                 {
                     string catalogString = dicCatalog[catalogKey];
                     if (traceLogMessage.Buffer.Length == 4) // if length of catalog message is 4, there is no variable arguments.
-                        result += catalogString;
+                        result += catalogString.Replace("%%", "%");
                     else
                     {
                         int offset = 0;
@@ -72,7 +72,12 @@ namespace ISHDiagnosticTool.Transport.Trace
                         result += items[0];
                         for (int i = 1; i < items.Length; i++)
                         {
-                            if (items[i][0] == 's')
+                            if (items[i].Length == 0) // "%%" leaves an empty item: a percent sign, then plain text
+                            {
+                                result += "%";
+                                if (i + 1 < items.Length) result += items[++i];
+                            }
+                            else if (items[i][0] == 's')
                             {
                                 byte[] sz = new byte[Array.IndexOf<byte>(messageArgs, (byte)0, offset) - offset];
                                 Array.Copy(messageArgs, offset, sz, 0, sz.Length);
