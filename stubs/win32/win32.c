@@ -370,12 +370,13 @@ void *CreateEvent(void *securityAttributes, int manualReset, int initialState, c
     return NULL;
 }
 
-static void complete(OVERLAPPED *overlapped, uint32_t count)
+static void complete(OVERLAPPED *overlapped, uint32_t status, uint32_t count)
 {
-    overlapped->Internal = 0;
+    event *e = find_event(overlapped->EventHandle);
+    overlapped->Internal = status;
     overlapped->InternalHigh = count;
-    if (find_event(overlapped->EventHandle))
-        find_event(overlapped->EventHandle)->signaled = 1;
+    if (e)
+        e->signaled = 1;
 }
 
 /* Nothing here completes I/O later, so an event that is not set times out at once. */
@@ -405,8 +406,7 @@ int CancelIoEx(void *handle, OVERLAPPED *overlapped)
         return fail(ERROR_INVALID_HANDLE);
     if (overlapped == NULL || overlapped->Internal != STATUS_PENDING)
         return fail(ERROR_NOT_FOUND);
-    complete(overlapped, 0);
-    overlapped->Internal = STATUS_CANCELLED;
+    complete(overlapped, STATUS_CANCELLED, 0);
     return 1;
 }
 
@@ -433,7 +433,7 @@ int ReadFile(void *handle, uint8_t *buffer, uint32_t size, uint32_t *read, OVERL
     }
     fclose(reply);
     file->nextReply++;
-    complete(overlapped, count);
+    complete(overlapped, 0, count);
     if (read) *read = count;
     return 1;
 }
@@ -445,17 +445,17 @@ int WriteFile(void *handle, const uint8_t *buffer, int32_t size, uint32_t *writt
     if (file == NULL || file->client[0] == 0)
         return fail(ERROR_INVALID_HANDLE);
     machine_path(path, sizeof path, file->client, "written.hex");
-    FILE *log = fopen(path, "a");
-    for (int32_t i = 0; log && i < size; i++)
-        fprintf(log, i ? " %02X" : "%02X", buffer[i]);
     /* The write goes pending and completes at once; one that written.hex cannot keep (a folder of
        that name, say) completes with an error, as a request the device refuses. */
-    complete(overlapped, log ? (uint32_t)size : 0);
-    if (log) {
-        fputc('\n', log);
-        fclose(log);
-    } else {
-        overlapped->Internal = STATUS_UNSUCCESSFUL;
+    FILE *log = fopen(path, "a");
+    if (log == NULL) {
+        complete(overlapped, STATUS_UNSUCCESSFUL, 0);
+        return fail(ERROR_IO_PENDING);
     }
+    for (int32_t i = 0; i < size; i++)
+        fprintf(log, i ? " %02X" : "%02X", buffer[i]);
+    fputc('\n', log);
+    fclose(log);
+    complete(overlapped, 0, (uint32_t)size);
     return fail(ERROR_IO_PENDING);
 }
