@@ -291,7 +291,7 @@ namespace ISHDiagnosticTool.Common
                     if (device == IshDevice)
                     {
                         var deviceId = GetDeviceId(hDevInfo, devInfoData);
-                        if (deviceId.StartsWith("5AA2") || deviceId.StartsWith("0AA2") || deviceId.StartsWith("1AA2") || deviceId.StartsWith("31A2"))
+                        if (deviceId.StartsWith(Constant.BXTP_ID) || deviceId.StartsWith(Constant.BXTM_ID) || deviceId.StartsWith(Constant.BXT2_ID) || deviceId.StartsWith(Constant.GLK_ID))
                         {
                             deviceAddress.Add(Bus, bus);
                             deviceAddress.Add(Device, device);
@@ -302,7 +302,7 @@ namespace ISHDiagnosticTool.Common
                     else if (device == PchDevice)
                     {
                         var deviceId = GetDeviceId(hDevInfo, devInfoData);
-                        if (deviceId.StartsWith("A135") || deviceId.StartsWith("9D35") || deviceId.StartsWith("9DFC"))
+                        if (deviceId.StartsWith(Constant.SKL_ID) || deviceId.StartsWith(Constant.KBL_ID) || deviceId.StartsWith(Constant.CNL_ID))
                         {
                             deviceAddress.Add(Bus, bus);
                             deviceAddress.Add(Device, device);
@@ -313,7 +313,7 @@ namespace ISHDiagnosticTool.Common
                     else if (device == IshHostBridgeDevice)
                     {
                         var deviceId = GetDeviceId(hDevInfo, devInfoData);
-                        if (deviceId.StartsWith("22D8"))
+                        if (deviceId.StartsWith(Constant.CHT_ID))
                         {
                             deviceAddress.Add(Bus, bus);
                             deviceAddress.Add(Device, device);

@@ -259,7 +259,7 @@ namespace ISHDiagnosticTool.Transport
             
             uint bytesRead;
             uint dwWait = 0;
-            byte[] buffer = new byte[4000];
+            byte[] buffer = new byte[SmhiConstant.HECI_MAX_READ_BUFFER];
             GCHandle bufferHandle = GCHandle.Alloc(buffer, GCHandleType.Pinned); // the driver fills it after ReadFile returns
 
             IntPtr overlapPtr;
@@ -337,9 +337,9 @@ namespace ISHDiagnosticTool.Transport
                     if (retDataNext != null)
                     {
                         byte[] temp = retData;
-                        retData = new byte[temp.Length+retDataNext.Length-4];
+                        retData = new byte[temp.Length+retDataNext.Length-SmhiConstant.SMHI_HEADER_LENGTH];
                         Array.Copy(temp, 0, retData, 0, temp.Length);
-                        Array.Copy(retDataNext, 4, retData, temp.Length, retDataNext.Length - 4);
+                        Array.Copy(retDataNext, SmhiConstant.SMHI_HEADER_LENGTH, retData, temp.Length, retDataNext.Length - SmhiConstant.SMHI_HEADER_LENGTH);
                     }
                 }
             }

@@ -19,7 +19,7 @@ namespace ISHDiagnosticTool.Transport.SMHI.Model
 
         public byte[] Serialize()
         {
-            byte[] bytes = new byte[8];
+            byte[] bytes = new byte[SmhiConstant.SMHI_BODY_ISH_CORE_VERSION_LENGTH];
             Array.Copy(BitConverter.GetBytes(Major), 0, bytes, 0, 2);
             Array.Copy(BitConverter.GetBytes(Minor), 0, bytes, 2, 2);
             Array.Copy(BitConverter.GetBytes(Hotfix), 0, bytes, 4, 2);

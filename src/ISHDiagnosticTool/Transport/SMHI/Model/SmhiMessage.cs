@@ -25,13 +25,13 @@ namespace ISHDiagnosticTool.Transport.SMHI.Model
         {
            
             header.Deserialize(context);
-            var length = context.Length - 4;
+            var length = context.Length - SmhiConstant.SMHI_HEADER_LENGTH;
            
             if (length > 0)
             {
                 int offset = 0;
                 byte[] buffer = new byte[length];
-                Array.Copy(context, 4, buffer, 0, length);
+                Array.Copy(context, SmhiConstant.SMHI_HEADER_LENGTH, buffer, 0, length);
                 body.Deserialize(buffer,ref offset);
             }
         }

@@ -222,7 +222,7 @@ namespace ISHDiagnosticTool.Transport.SMHI.Model
             totalUsedDramPages = BitConverter.ToUInt32(context, offset += 4);
             offset += 4;
 
-            for(int i =0; i< 2;i++)
+            for(int i =0; i< SmhiConstant.SMHI_BODY_STATISTICS_CLOCK_SPEED_COUNTER_COUNT;i++)
             {
                 var tmp = new SmhiPowerSingleCounter(this);
                 tmp.Deserialize(context, ref offset);

@@ -50,7 +50,7 @@ namespace ISHDiagnosticTool.Transport.SMHI.Model
 
         public override byte[] Serialize()
         {
-            byte[] ret = new byte[8];
+            byte[] ret = new byte[SmhiConstant.SMHI_BODY_LUID_LENGTH];
 
             Array.Copy(BitConverter.GetBytes(SensorType), 0, ret, 0, 2);
             Array.Copy(BitConverter.GetBytes(VerdorId), 0, ret, 2, 2);
