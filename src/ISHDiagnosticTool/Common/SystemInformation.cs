@@ -206,8 +206,7 @@ namespace ISHDiagnosticTool.Common
 
         public static KeyValuePair<string, string>? GetTeeDriverVersion()
         {
-            KeyValuePair<string, string>? driverInfo = null;
-            driverInfo = GetDriverVersionByWmi("Intel(R) Integrated Sensor Solution%");
+            KeyValuePair<string, string>? driverInfo = GetDriverVersionByWmi("Intel(R) Integrated Sensor Solution%");
             if (!driverInfo.HasValue)
             {
                 driverInfo = GetDriverVersionByDeviceName("Intel(R) Integrated Sensor Solution");

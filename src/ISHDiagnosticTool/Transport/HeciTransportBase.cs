@@ -74,8 +74,6 @@ namespace ISHDiagnosticTool.Transport
                     return false;
                 }
 
-                NativeWin32.HECI_VERSION result = (NativeWin32.HECI_VERSION)Marshal.PtrToStructure(heciVersionRequestPtr, typeof(NativeWin32.HECI_VERSION));
-
                 if (NativeWin32.DeviceIoControl(this.handle,
                         NativeWin32.IOCTL_HECI_CONNECT_CLIENT,
                         heciClientRequestPtr, clientGuidSize,
@@ -87,14 +85,8 @@ namespace ISHDiagnosticTool.Transport
                     return false;
                 }
 
-                NativeWin32.HECI_CLIENT ret = (NativeWin32.HECI_CLIENT)Marshal.PtrToStructure(heciClientPtr, typeof(NativeWin32.HECI_CLIENT));
-
                 this.IsConnect = true;
                 return true;
-            }
-            catch (Exception)
-            {
-                throw;
             }
             finally
             {
@@ -119,7 +111,7 @@ namespace ISHDiagnosticTool.Transport
 
             try
             {
-                Int32 Flags = (Int32)(NativeWin32.DIGCF_DEVICEINTERFACE | NativeWin32.DIGCF_PRESENT);
+                Int32 Flags = NativeWin32.DIGCF_DEVICEINTERFACE | NativeWin32.DIGCF_PRESENT;
                 IntPtr hDevInfo = NativeWin32.SetupDiGetClassDevsEx.Invoke(ref this.deviceGuid,
                                                  null,
                                                  IntPtr.Zero,
@@ -212,7 +204,7 @@ namespace ISHDiagnosticTool.Transport
             IntPtr requestPtr = Marshal.AllocHGlobal(request.Length);
             Marshal.Copy(request, 0, requestPtr, request.Length);
 
-            Boolean bReturnStatus = (NativeWin32.WriteFile(this.handle, requestPtr, request.Length, out bytesWritten, overlapPtr) == 0 ? false : true);
+            Boolean bReturnStatus = NativeWin32.WriteFile(this.handle, requestPtr, request.Length, out bytesWritten, overlapPtr) != 0;
             int iLastError = Marshal.GetLastWin32Error();
             if ((bReturnStatus == false) && iLastError != NativeWin32.ERROR_IO_PENDING)
             {
@@ -322,7 +314,7 @@ namespace ISHDiagnosticTool.Transport
                 NativeWin32.CloseHandle(hEvent);
             }
 
-            byte[] retData = new byte[(int)bytesRead];
+            byte[] retData = new byte[bytesRead];
             Array.Copy(buffer, 0, retData, 0, bytesRead);
             SmhiHeader smhiHeader = new SmhiHeader();
             smhiHeader.Deserialize(retData); 

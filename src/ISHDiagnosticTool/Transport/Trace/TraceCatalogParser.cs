@@ -43,11 +43,9 @@ namespace ISHDiagnosticTool.Transport.Trace
 
         public string GetMessage(TraceLogMessage traceLogMessage)
         {
-            string result = string.Empty;
-
             string componentName = TraceComponentManager.GetComponentsById(traceLogMessage.Attribute.Component.Id);
 
-            result = "[" + traceLogMessage.Attribute.Priority.ToString() + ":" + traceLogMessage.Timestamp.ToString() + ":" + componentName + "]";
+            string result = "[" + traceLogMessage.Attribute.Priority.ToString() + ":" + traceLogMessage.Timestamp.ToString() + ":" + componentName + "]";
 
             if (traceLogMessage.Attribute.MessageType == 0) // if trace message type is STRING, just convert byte[] to string
                 result += Encoding.UTF8.GetString(traceLogMessage.Buffer);
@@ -79,7 +77,7 @@ namespace ISHDiagnosticTool.Transport.Trace
                             }
                             else if (items[i][0] == 's')
                             {
-                                byte[] sz = new byte[Array.IndexOf<byte>(messageArgs, (byte)0, offset) - offset];
+                                byte[] sz = new byte[Array.IndexOf<byte>(messageArgs, 0, offset) - offset];
                                 Array.Copy(messageArgs, offset, sz, 0, sz.Length);
                                 result += Encoding.UTF8.GetString(sz);
                                 result += items[i].Remove(0, 1);

@@ -31,11 +31,11 @@ namespace ISHDiagnosticTool.Transport.SMHI.Model
             interval = BitConverter.ToUInt32(context, offset += 1);
             sensitivity = BitConverter.ToUInt32(context, offset += 4);
 
-            portType = (PortType)(byte)(context[offset += 4] >> 4);
-            portHost = (PortHost)(byte)(context[offset] & 0b1111);
+            portType = (PortType)(context[offset += 4] >> 4);
+            portHost = (PortHost)(context[offset] & 0b1111);
 
-            powerState = (HidSensorPowerState)(byte)(context[offset += 1] >> 4);
-            reportingState = (HidSensorReportingState)(byte)(context[offset] & 0b1111);
+            powerState = (HidSensorPowerState)(context[offset += 1] >> 4);
+            reportingState = (HidSensorReportingState)(context[offset] & 0b1111);
             offset += 1;
         }
     }

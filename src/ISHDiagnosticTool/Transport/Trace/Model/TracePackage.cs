@@ -224,7 +224,7 @@ namespace ISHDiagnosticTool.Transport.Trace.Model
                         var nindex = index;
                         foreach (var d in datalist)
                         {
-                            var temp = BitConverter.GetBytes((uint)d);
+                            var temp = BitConverter.GetBytes(d);
                             if (temp.Length < item.Key.ArrayItemSize)
                                 throw new NotImplementedException();
                             System.Array.Copy(temp, 0, result, nindex, item.Key.ArrayItemSize);
