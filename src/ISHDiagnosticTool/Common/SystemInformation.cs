@@ -41,13 +41,13 @@ namespace ISHDiagnosticTool.Common
             return GetValueFromRegistry(@"SOFTWARE\Microsoft\Windows NT\CurrentVersion", "CurrentBuildNumber");
         }
 
-        private static string GetValueFromRegistry(string key, string subKey)
+        private static string GetValueFromRegistry(string key, string valueName)
         {
             var value = string.Empty;
             var regKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(key);
             if (regKey != null)
             {
-                value = regKey.GetValue(subKey) as string;
+                value = regKey.GetValue(valueName) as string;
             }
 
             return value;

@@ -40,22 +40,22 @@ namespace ISHDiagnosticTool.Transport
         public Boolean Connect()
         {
             IntPtr heciClientPtr = IntPtr.Zero;
-            IntPtr heciVersionRequestPtr = IntPtr.Zero;
-            IntPtr heciClientRequestPtr = IntPtr.Zero;
+            IntPtr heciVersionPtr = IntPtr.Zero;
+            IntPtr clientGuidPtr = IntPtr.Zero;
 
             try
             {
                 if (this.IsConnect) return true;
                 else if (this.Open() == false) return this.IsConnect;
 
-                NativeWin32.HECI_VERSION clientVersion = new NativeWin32.HECI_VERSION();
-                uint inBufferLen = (uint)Marshal.SizeOf(clientVersion);
-                heciVersionRequestPtr = Marshal.AllocHGlobal(Marshal.SizeOf(clientVersion));
-                Marshal.StructureToPtr(clientVersion, heciVersionRequestPtr, false);
+                NativeWin32.HECI_VERSION heciVersion = new NativeWin32.HECI_VERSION();
+                uint heciVersionSize = (uint)Marshal.SizeOf(heciVersion);
+                heciVersionPtr = Marshal.AllocHGlobal(Marshal.SizeOf(heciVersion));
+                Marshal.StructureToPtr(heciVersion, heciVersionPtr, false);
 
                 uint clientGuidSize = (uint)Marshal.SizeOf(this.clientGuid);
-                heciClientRequestPtr = Marshal.AllocHGlobal(Marshal.SizeOf(this.clientGuid));
-                Marshal.StructureToPtr(this.clientGuid, heciClientRequestPtr, false);
+                clientGuidPtr = Marshal.AllocHGlobal(Marshal.SizeOf(this.clientGuid));
+                Marshal.StructureToPtr(this.clientGuid, clientGuidPtr, false);
 
                 NativeWin32.HECI_CLIENT heciClient = new NativeWin32.HECI_CLIENT();
                 uint heciClientSize = (uint)Marshal.SizeOf(heciClient);
@@ -65,9 +65,9 @@ namespace ISHDiagnosticTool.Transport
                 uint retSize;
                 if (NativeWin32.DeviceIoControl(this.handle,
                         NativeWin32.IOCTL_HECI_GET_VERSION,
-                        heciClientRequestPtr, clientGuidSize,
-                        heciVersionRequestPtr, inBufferLen,
-                        out retSize, IntPtr.Zero) == false || retSize != inBufferLen)
+                        clientGuidPtr, clientGuidSize,
+                        heciVersionPtr, heciVersionSize,
+                        out retSize, IntPtr.Zero) == false || retSize != heciVersionSize)
                 {
                     NativeWin32.CloseHandle(this.handle);
                     this.handle = NativeWin32.INVALID_HANDLE_VALUE;
@@ -76,7 +76,7 @@ namespace ISHDiagnosticTool.Transport
 
                 if (NativeWin32.DeviceIoControl(this.handle,
                         NativeWin32.IOCTL_HECI_CONNECT_CLIENT,
-                        heciClientRequestPtr, clientGuidSize,
+                        clientGuidPtr, clientGuidSize,
                         heciClientPtr, heciClientSize,
                         out retSize, IntPtr.Zero) == false || retSize != heciClientSize)
                 {
@@ -91,8 +91,8 @@ namespace ISHDiagnosticTool.Transport
             finally
             {
                 Marshal.FreeHGlobal(heciClientPtr);
-                Marshal.FreeHGlobal(heciVersionRequestPtr);
-                Marshal.FreeHGlobal(heciClientRequestPtr);
+                Marshal.FreeHGlobal(heciVersionPtr);
+                Marshal.FreeHGlobal(clientGuidPtr);
             }
         }
         public void Disconnect()

@@ -21,11 +21,11 @@ namespace ISHDiagnosticTool.Transport.Trace
             XmlNodeList TraceCatalogList = document.GetElementsByTagName("catalog");
             for (int i = 0; i < TraceCatalogList[0].ChildNodes.Count; i++)
             {
-                XmlElement optionElement = (XmlElement)TraceCatalogList[0].ChildNodes[i];
-                if (optionElement.Name.ToLower() == "catalog_entry")
+                XmlElement entryElement = (XmlElement)TraceCatalogList[0].ChildNodes[i];
+                if (entryElement.Name.ToLower() == "catalog_entry")
                 { 
-                    string id = optionElement.GetAttribute(@"id");
-                    string str = optionElement.GetAttribute(@"string");
+                    string id = entryElement.GetAttribute(@"id");
+                    string str = entryElement.GetAttribute(@"string");
                     if (!dicCatalog.ContainsKey(id))
                         dicCatalog.Add(id, str);
                 }

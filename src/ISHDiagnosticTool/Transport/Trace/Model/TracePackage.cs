@@ -71,27 +71,27 @@ namespace ISHDiagnosticTool.Transport.Trace.Model
                     }
                     else if (value is uint)
                     {
-                        byte[] uintbytes = new byte[4];
-                        System.Array.Copy(context, offset + index, uintbytes, 0, item.Key.Size);
-                        item.Value.SetValue(this, BitConverter.ToUInt32(uintbytes, 0));
+                        byte[] bytes = new byte[4];
+                        System.Array.Copy(context, offset + index, bytes, 0, item.Key.Size);
+                        item.Value.SetValue(this, BitConverter.ToUInt32(bytes, 0));
                     }
                     else if (value is UInt64)
                     {
-                        byte[] uintbytes = new byte[8];
-                        System.Array.Copy(context, offset + index, uintbytes, 0, item.Key.Size);
-                        item.Value.SetValue(this, BitConverter.ToUInt64(uintbytes, 0));
+                        byte[] bytes = new byte[8];
+                        System.Array.Copy(context, offset + index, bytes, 0, item.Key.Size);
+                        item.Value.SetValue(this, BitConverter.ToUInt64(bytes, 0));
                     }
                     else if (value is UInt16)
                     {
-                        byte[] uintbytes = new byte[2];
-                        System.Array.Copy(context, offset + index, uintbytes, 0, item.Key.Size);
-                        item.Value.SetValue(this, BitConverter.ToUInt16(uintbytes, 0));
+                        byte[] bytes = new byte[2];
+                        System.Array.Copy(context, offset + index, bytes, 0, item.Key.Size);
+                        item.Value.SetValue(this, BitConverter.ToUInt16(bytes, 0));
                     }
                     else if (value is Int32)
                     {
-                        byte[] uintbytes = new byte[4];
-                        System.Array.Copy(context, offset + index, uintbytes, 0, item.Key.Size);
-                        item.Value.SetValue(this, BitConverter.ToInt32(uintbytes, 0));
+                        byte[] bytes = new byte[4];
+                        System.Array.Copy(context, offset + index, bytes, 0, item.Key.Size);
+                        item.Value.SetValue(this, BitConverter.ToInt32(bytes, 0));
                     }
                     else if (value is System.Enum)
                     {
@@ -114,19 +114,19 @@ namespace ISHDiagnosticTool.Transport.Trace.Model
                         var datalist = value as uint[];
                         for (int i = 0; i < item.Key.Size; i++)
                         {
-                            byte[] uintbytes = new byte[4];
-                            System.Array.Copy(context, offset + index, uintbytes, 0, item.Key.ArrayItemSize);
-                            datalist[i] = BitConverter.ToUInt32(uintbytes, 0);
+                            byte[] bytes = new byte[4];
+                            System.Array.Copy(context, offset + index, bytes, 0, item.Key.ArrayItemSize);
+                            datalist[i] = BitConverter.ToUInt32(bytes, 0);
                             totalindex += item.Key.ArrayItemSize * 8;
                             index = (totalindex + 1) / 8;
                         }
                     }
                     else if (value is byte[] && !item.Key.IsFixArraySize)
                     {
-                        var propertysize = this.GetType().GetProperty(item.Key.ArraySizePropertyName);
-                        if(propertysize == null)
+                        var sizeProperty = this.GetType().GetProperty(item.Key.ArraySizePropertyName);
+                        if(sizeProperty == null)
                             throw new NotImplementedException();
-                        var datalist = new byte[Convert.ToInt32(propertysize.GetValue(this))];
+                        var datalist = new byte[Convert.ToInt32(sizeProperty.GetValue(this))];
                         System.Array.Copy(context, offset + index, datalist, 0, datalist.Length);
                         item.Value.SetValue(this, datalist);
                         totalindex += datalist.Length * 8;
