@@ -77,6 +77,8 @@ namespace ISHDiagnosticTool.Tests
             Assert.Equal("[Info:1000:SENSOR_CORE]plain text", Decode(0, 0x10, new Bytes().Text("plain text")));
             Assert.Equal("Invalid catalog ID: 0x000000ff" + Environment.NewLine, Decode(1, 0x10, new Bytes().U32(0xff).U32(1)));
             Assert.Equal("Unsupported trace message type: 2" + Environment.NewLine, Decode(2, 0x10, new Bytes().U32(1)));
+            Assert.Equal("[Info:1000:SENSOR_CORE]sensor 3 at Invalid arguments: %f C, status ",
+                         Decode(1, 0x10, new Bytes().U32(7).U32(3).U32(0x41C80000).U32(1)));
         }
     }
 }

@@ -209,6 +209,7 @@ namespace ISHDiagnosticTool.Transport
             if ((bReturnStatus == false) && iLastError != NativeWin32.ERROR_IO_PENDING)
             {
                 Marshal.FreeHGlobal(overlapPtr);
+                Marshal.FreeHGlobal(requestPtr);
                 if (hEvent != IntPtr.Zero)
                 {
                     NativeWin32.CloseHandle(hEvent);
@@ -220,6 +221,7 @@ namespace ISHDiagnosticTool.Transport
             if (dwWait == NativeWin32.WAIT_TIMEOUT)
             { // Time out
                 Marshal.FreeHGlobal(overlapPtr);
+                Marshal.FreeHGlobal(requestPtr);
                 if (hEvent != IntPtr.Zero)
                 {
                     NativeWin32.CloseHandle(hEvent);
@@ -231,6 +233,7 @@ namespace ISHDiagnosticTool.Transport
             if (overlappedResult == false)
             {
                 Marshal.FreeHGlobal(overlapPtr);
+                Marshal.FreeHGlobal(requestPtr);
                 if (hEvent != IntPtr.Zero)
                 {
                     NativeWin32.CloseHandle(hEvent);
@@ -239,6 +242,7 @@ namespace ISHDiagnosticTool.Transport
             }
 
             Marshal.FreeHGlobal(overlapPtr);
+            Marshal.FreeHGlobal(requestPtr);
             if (hEvent != IntPtr.Zero)
             {
                 NativeWin32.CloseHandle(hEvent);

@@ -148,7 +148,8 @@ namespace ISHDiagnosticTool.Transport.Trace
                             }
                             else
                             {
-                                result = "Invalid arguments: %" + items[i];
+                                result += "Invalid arguments: %" + items[i];
+                                break; // the size of its argument is unknown, so the ones after it cannot be found
                             }
                         }
                     }
