@@ -48,6 +48,7 @@ namespace ISHDiagnosticTool.Common
             if (regKey != null)
             {
                 value = regKey.GetValue(valueName) as string;
+                regKey.Close();
             }
 
             return value;
@@ -96,6 +97,7 @@ namespace ISHDiagnosticTool.Common
                 index++;
             }
 
+            NativeWin32.SetupDiDestroyDeviceInfoList.Invoke(hDevInfo);
             return driverInfo;
         }
 
@@ -146,6 +148,7 @@ namespace ISHDiagnosticTool.Common
                 index++;
             }
 
+            NativeWin32.SetupDiDestroyDeviceInfoList.Invoke(hDevInfo);
             return driverInfo;
         }
 
@@ -164,13 +167,17 @@ namespace ISHDiagnosticTool.Common
             {
                 if (queryObj["DeviceID"] == null)
                 {
+                    queryObj.Dispose();
                     break;
                 }
 
                 deviceId = queryObj["DeviceID"].ToString();
+                queryObj.Dispose();
                 break;
             }
 
+            collection.Dispose();
+            searcher.Dispose();
             return deviceId;
         }
 
@@ -184,13 +191,17 @@ namespace ISHDiagnosticTool.Common
             {
                 if (queryObj["Description"] == null || queryObj["DriverVersion"] == null)
                 {
+                    queryObj.Dispose();
                     break;
                 }
 
                 driverInfo = new KeyValuePair<string, string>(queryObj["Description"].ToString(), queryObj["DriverVersion"].ToString());
+                queryObj.Dispose();
                 break;
             }
 
+            collection.Dispose();
+            searcher.Dispose();
             return driverInfo;
         }
 
@@ -254,6 +265,7 @@ namespace ISHDiagnosticTool.Common
                     {
                         break;
                     }
+                    NativeWin32.SetupDiDestroyDeviceInfoList.Invoke(hDevInfo);
                     return null;
                 }
                 if (requiredSize > 0)
@@ -295,6 +307,7 @@ namespace ISHDiagnosticTool.Common
                             deviceAddress.Add(Bus, bus);
                             deviceAddress.Add(Device, device);
                             deviceAddress.Add(Function, function);
+                            NativeWin32.SetupDiDestroyDeviceInfoList.Invoke(hDevInfo);
                             return deviceAddress;
                         }
                     }
@@ -306,6 +319,7 @@ namespace ISHDiagnosticTool.Common
                             deviceAddress.Add(Bus, bus);
                             deviceAddress.Add(Device, device);
                             deviceAddress.Add(Function, function);
+                            NativeWin32.SetupDiDestroyDeviceInfoList.Invoke(hDevInfo);
                             return deviceAddress;
                         }
                     }
@@ -317,6 +331,7 @@ namespace ISHDiagnosticTool.Common
                             deviceAddress.Add(Bus, bus);
                             deviceAddress.Add(Device, device);
                             deviceAddress.Add(Function, function);
+                            NativeWin32.SetupDiDestroyDeviceInfoList.Invoke(hDevInfo);
                             return deviceAddress;
                         }
                     }
@@ -325,6 +340,7 @@ namespace ISHDiagnosticTool.Common
                 index++;
             }
 
+            NativeWin32.SetupDiDestroyDeviceInfoList.Invoke(hDevInfo);
             return null;
         }
 
